@@ -51,8 +51,7 @@ public class TileManager : MonoBehaviour
 			newEnemy.GetComponent<UpdatePosition>().targetPos = pos;
 			
 			
-			// The list gets the prefab's Enemy component, not the spawned instance's.
-			roadData.enemies.Add(enemyPrefab.GetComponent<Enemy>());
+			roadData.enemies.Add(newEnemy.GetComponent<Enemy>());
 			roadData.enemyCount++;
 
 			roadData.GetComponentInChildren<Animation>().Play();
