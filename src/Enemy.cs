@@ -25,6 +25,6 @@ public class Enemy : MonoBehaviour
         GameObject enemy = Instantiate(data.prefab);
         enemy.transform.SetParent(transform);
         enemy.transform.localPosition = Vector3.zero;
-        enemy.transform.rotation = Quaternion.identity;
+        enemy.transform.localRotation = Quaternion.identity;
     }
 }

@@ -17,9 +17,8 @@ public class GameEvent : ScriptableObject
     /// </summary>
     public void Invoke()
     {
-        // A listener that registers or deregisters during this loop changes the set while it is
-        // enumerated, which throws.
-        foreach (GameEventListener eventListener in _listeners)
+        // A copy is enumerated, since a listener may register or deregister while it is raised.
+        foreach (GameEventListener eventListener in new List<GameEventListener>(_listeners))
         {
             eventListener.RaiseEvent();
         }

@@ -274,7 +274,7 @@ public class GenerateRoad : MonoBehaviour
         
         // Once bottom right corner is converged and the most recent tile y position is the same as the horizontal rw bounds,
         // set the preferred direction to be going left
-        else if (MostRecentTile().x >= pointB.x - 1 && preferredDirection == Direction.Up && MostRecentTile().y >= pointC.y * cellSize)
+        else if (MostRecentTile().x >= pointB.x - 1 && preferredDirection == Direction.Up && MostRecentTile().y >= pointC.y)
         {
             preferredDirection = Direction.Left;
         }

@@ -31,8 +31,7 @@ public class PlayerPath : MonoBehaviour
 		_tileManager = FindObjectOfType<TileManager>();
 		
 		GetCurrentTile();
-		// Placement ignores the current-tile lookup above it. The exclusive upper bound Count - 1
-		// means the last tile is never chosen.
+		// Placement ignores the current-tile lookup above it.
 		SpawnPlayerOnRandomRoadTile();
 		#endregion
 		// Spawn point is remembered for lap counting.
@@ -71,7 +70,7 @@ public class PlayerPath : MonoBehaviour
 
 	void SpawnPlayerOnRandomRoadTile()
 	{
-		transform.position = _tileManager.roadTiles[Random.Range(0, _tileManager.roadDatas.Count - 1)].transform.position;
+		transform.position = _tileManager.roadTiles[Random.Range(0, _tileManager.roadDatas.Count)].transform.position;
 	}
 
 	void GetCurrentTile()

@@ -35,7 +35,7 @@ public class ProgressBar : MonoBehaviour
 
         mask.fillAmount = fillAmount;
 
-        fill.color = mask.color;
+        fill.color = color;
         
     }
 }

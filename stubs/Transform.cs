@@ -14,7 +14,16 @@ namespace UnityEngine
 
         public Vector3 localPosition;
         public Vector3 localScale = new Vector3(1, 1, 1);
-        public Quaternion rotation = Quaternion.identity;
+        public Quaternion localRotation = Quaternion.identity;
+
+        /// <summary>
+        /// Rotation is not carried through the hierarchy, so it is the local rotation.
+        /// </summary>
+        public Quaternion rotation
+        {
+            get => localRotation;
+            set => localRotation = value;
+        }
 
         public Vector3 position
         {

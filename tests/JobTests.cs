@@ -44,19 +44,20 @@ public class JobTests
     static int Count(string text, string part) => text.Split(part).Length - 1;
 
     /// <summary>
-    /// What holds for every road: it starts on the bottom-left road corner, reaches the right and
-    /// top sides, each tile is one cell from the one before, the last beside the first, no cell
-    /// twice, and the tiles and their RoadData pair up.
+    /// What holds for every road: it starts on the bottom-left road corner, turns at the right and
+    /// top sides (or a bump beyond them), each tile is one cell from the one before, the last
+    /// beside the first, no cell twice, and the tiles and their RoadData pair up.
     /// </summary>
-    static void AssertRoad()
+    static void AssertRoad(float cell = 1)
     {
         TileManager tiles = Find<TileManager>();
         Vector3[] at = tiles.roadTiles.Select(t => t.transform.position).ToArray();
         Assert.True(at[0] == Find<GenerateRoad>().grid.GetWorldPosition(1, 1));
-        Assert.True(at.Max(p => p.x) > at[0].x + 12.9f && at.Max(p => p.y) > at[0].y + 3.9f);
+        Assert.InRange((at.Max(p => p.x) - at[0].x) / cell, 12.9f, 14.1f);
+        Assert.InRange((at.Max(p => p.y) - at[0].y) / cell, 3.9f, 5.1f);
         for (int i = 0; i < at.Length; i++)
         {
-            Assert.Equal(1f, (at[(i + 1) % at.Length] - at[i]).magnitude, 3);
+            Assert.Equal(cell, (at[(i + 1) % at.Length] - at[i]).magnitude, 3);
             Assert.Single(at, p => p == at[i]);
             Assert.Same(tiles.roadTiles[i].GetComponent<RoadData>(), tiles.roadDatas[i]);
         }
@@ -88,6 +89,27 @@ public class JobTests
         AssertRoad();
         Assert.DoesNotContain(Engine.sceneObjects, old.Contains);
         Assert.Equal(tiles.roadTiles.Count, Engine.sceneObjects.Count(o => o.GetComponent<RoadData>() != null));
+
+        // The same road at half the game scale, in a scene of its own.
+        GameObject roadTile = Find<GenerateRoad>().roadTile;
+        Program.Start();
+        Engine.Build(() =>
+        {
+            Camera camera = new GameObject("Main Camera").AddComponent<Camera>();
+            camera.orthographicSize = 5;
+            camera.aspect = 16f / 9f;
+            GameObject managers = new GameObject("Managers");
+            managers.AddComponent<TileManager>();
+            GenerateRoad road = managers.AddComponent<GenerateRoad>();
+            road.roadTile = roadTile;
+            road.gameScale = ScriptableObject.CreateInstance<FloatValue>();
+            road.gameScale.Value = 0.5f;
+            road.width = 16;
+            road.height = 7;
+            road.roadXOffset = 1;
+            road.roadYOffset = 1;
+        });
+        AssertRoad(0.5f);
     }
 
     [Fact]
@@ -133,7 +155,7 @@ public class JobTests
         PlayerPath hero = Find<PlayerPath>();
         Vector3[] road = Find<TileManager>().roadTiles.Select(t => t.transform.position).ToArray();
         int start = Array.FindIndex(road, p => p == hero.transform.position);
-        Assert.InRange(start, 0, road.Length - 2);
+        Assert.InRange(start, 0, road.Length - 1);
 
         Program.Run("space");
         Program.Run("toggle 2");
@@ -206,9 +228,10 @@ public class JobTests
         boss.minimum = 20;
         boss.maximum = 60;
         boss.current = 30;
+        boss.color = Color.red;
         Program.Run("wait 0.02");
         Assert.Equal(0.25f, boss.mask.fillAmount, 4);
-        Assert.Equal(boss.mask.color, boss.fill.color);
+        Assert.Equal(Color.red, boss.fill.color);
     }
 
     [Fact]
@@ -368,5 +391,11 @@ public class JobTests
         Object.Destroy(first);
         gameEvent.Invoke();
         Assert.Equal(3, raised);
+
+        // A listener that a response brings in while the event is raised.
+        GameEventListener second = Find<GameEventListener>();
+        second.response.AddListener(() => Object.Instantiate(second.gameObject));
+        gameEvent.Invoke();
+        Assert.Equal(4, raised);
     }
 }
