@@ -47,6 +47,7 @@ namespace UnityEngine
             copy.transform.SetParent(parent);
             copy.transform.localPosition = source.localPosition;
             copy.transform.localScale = source.localScale;
+            copy.transform.localRotation = source.localRotation;
             foreach (Component component in source.gameObject.components.Skip(1))
             {
                 copies[component] = copy.Add(component.Clone());
