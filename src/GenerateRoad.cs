@@ -355,7 +355,7 @@ public class GenerateRoad : MonoBehaviour
         }
         
         // Spawn in the road tile
-        GameObject newRoadTile = Instantiate(roadTile, pos, Quaternion.Euler(0, 0, 0));
+        GameObject newRoadTile = Instantiate(roadTile, pos, Quaternion.identity);
         
         // Set the road tile in children
         newRoadTile.transform.parent = transform;

@@ -78,18 +78,11 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A rotation, kept as Euler angles; nothing turns in this stand-in.
+    /// A rotation; nothing turns in this stand-in, so the only one is identity.
     /// </summary>
     public struct Quaternion
     {
-        public Vector3 eulerAngles;
-
         public static Quaternion identity => new Quaternion();
-
-        public static Quaternion Euler(float x, float y, float z)
-        {
-            return new Quaternion { eulerAngles = new Vector3(x, y, z) };
-        }
     }
 
     /// <summary>
