@@ -514,8 +514,7 @@ public class GenerateRoad : MonoBehaviour
     Vector3 CellToWorldPosition(Vector3 pos)
     {
         grid.GetXY(pos, out int x, out int y);
-        Vector3 returnValue = grid.GetWorldPosition(x, y);
-        return returnValue;
+        return grid.GetWorldPosition(x, y);
     }
 
     /// <summary>

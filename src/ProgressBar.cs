@@ -31,9 +31,7 @@ public class ProgressBar : MonoBehaviour
         float currentOffset = current - minimum;
         float maximumOffset = maximum - minimum;
 
-        float fillAmount = currentOffset / maximumOffset;
-
-        mask.fillAmount = fillAmount;
+        mask.fillAmount = currentOffset / maximumOffset;
 
         fill.color = color;
         

@@ -34,8 +34,7 @@ public class SnapToGrid : MonoBehaviour
 	Vector3 CellToWorldPosition()
 	{
 		grid.GetXY(transform.position, out int x, out int y);
-		Vector3 returnValue = grid.GetWorldPosition(x, y);
-		return returnValue;
+		return grid.GetWorldPosition(x, y);
 	}
 
 }
