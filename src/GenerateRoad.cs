@@ -134,10 +134,10 @@ public class GenerateRoad : MonoBehaviour
     {
         Gizmos.color = Color.yellow;
         // Grid positions are cell corners, so half a cell is added to draw at the cell centre.
-        Vector2 offset = new Vector3(cellSize * 0.5f, cellSize * 0.5f);
+        Vector2 offset = new Vector2(cellSize * 0.5f, cellSize * 0.5f);
         foreach (Vector3 pos in borderPositions)
         {
-            Vector2 offsetPos = new Vector3(pos.x, pos.y);
+            Vector2 offsetPos = new Vector2(pos.x, pos.y);
             if (offsetPos == pointA || offsetPos == pointB || offsetPos == pointC || offsetPos == pointD)
             {
                 Gizmos.color = Color.green;
@@ -430,7 +430,7 @@ public class GenerateRoad : MonoBehaviour
         foreach (Vector3 pos in borderPositions)
         {
             // Gets the position as a 2D point
-            Vector2 offsetPos = new Vector3(pos.x, pos.y);
+            Vector2 offsetPos = new Vector2(pos.x, pos.y);
             
             // If the offset position matches any of the corner points of the road bounds,
             // add it to the road bounds corner positions list

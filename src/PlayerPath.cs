@@ -123,7 +123,7 @@ public class PlayerPath : MonoBehaviour
 
 	GameObject CurrentTile()
 	{
-		RaycastHit2D hit = Physics2D.CircleCast(transform.GetChild(0).transform.position, 0.1f, Vector2.zero);
+		RaycastHit2D hit = Physics2D.CircleCast(transform.GetChild(0).position, 0.1f, Vector2.zero);
 		if (hit)
 		{
 			return hit.transform.gameObject;

@@ -41,7 +41,7 @@ public class TileManager : MonoBehaviour
 			{
 				return;
 			}
-			Transform pos = roadData.enemyPositions[roadData.enemyCount].transform;
+			Transform pos = roadData.enemyPositions[roadData.enemyCount];
 			
 			GameObject newEnemy = Instantiate(enemyPrefab, pos.position, Quaternion.identity);
 
