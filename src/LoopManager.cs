@@ -18,7 +18,7 @@ public class LoopManager : MonoBehaviour
     public float bossProgress;
     public int currentDayProgress;
 
-    private float secondsUntilNextDay = 10f;
+    private float dayProgressPerSecond = 10f;
 
 	public bool timewarp;
     public float defaultSpeed;
@@ -68,7 +68,7 @@ public class LoopManager : MonoBehaviour
         }
 
         // At 10 per second a day lasts 10 seconds; with warpSpeed 2 it lasts 5.
-        dayProgress += !timewarp ? Time.deltaTime * secondsUntilNextDay : Time.deltaTime * secondsUntilNextDay * warpSpeed.Value;
+        dayProgress += !timewarp ? Time.deltaTime * dayProgressPerSecond : Time.deltaTime * dayProgressPerSecond * warpSpeed.Value;
         currentDayProgress = Mathf.FloorToInt(dayProgress);
     }
     
