@@ -266,27 +266,27 @@ public class GenerateRoad : MonoBehaviour
     /// </summary>
     void SetPreferredDirection()
     {
-        // Once the most recent tile within the rw bounds, set the preferred direction to be going upwards
+        // Once the most recent tile within the road bounds, set the preferred direction to be going upwards
         if (MostRecentTile().x >= pointB.x && preferredDirection == Direction.Right)
         {
             preferredDirection = Direction.Up;
         }
         
-        // Once bottom right corner is converged and the most recent tile y position is the same as the horizontal rw bounds,
+        // Once bottom right corner is converged and the most recent tile y position is the same as the horizontal road bounds,
         // set the preferred direction to be going left
         else if (MostRecentTile().x >= pointB.x - 1 && preferredDirection == Direction.Up && MostRecentTile().y >= pointC.y)
         {
             preferredDirection = Direction.Left;
         }
         
-        // Once bottom left corner is converged and the most recent tile x position is the same as the vertical rw bounds,
+        // Once bottom left corner is converged and the most recent tile x position is the same as the vertical road bounds,
         // set the preferred direction to be going down
         else if (MostRecentTile().x <= pointD.x && preferredDirection == Direction.Left)
         {
             preferredDirection = Direction.Down;
         }
         
-        // Once top left corner is converged and the most recent tile y position is the same as the horizontal rw bounds,
+        // Once top left corner is converged and the most recent tile y position is the same as the horizontal road bounds,
         // set the preferred direction to be going right
         else if (MostRecentTile().y <= pointA.y && preferredDirection == Direction.Down)
         {
