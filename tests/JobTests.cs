@@ -91,23 +91,24 @@ public class JobTests
         Assert.Equal(tiles.roadTiles.Count, Engine.sceneObjects.Count(o => o.GetComponent<RoadData>() != null));
 
         // The same road at half the game scale, in a scene of its own.
-        GameObject roadTile = Find<GenerateRoad>().roadTile;
+        GenerateRoad expedition = Find<GenerateRoad>();
+        Camera view = Camera.main;
         Program.Start();
         Engine.Build(() =>
         {
             Camera camera = new GameObject("Main Camera").AddComponent<Camera>();
-            camera.orthographicSize = 5;
-            camera.aspect = 16f / 9f;
+            camera.orthographicSize = view.orthographicSize;
+            camera.aspect = view.aspect;
             GameObject managers = new GameObject("Managers");
             managers.AddComponent<TileManager>();
             GenerateRoad road = managers.AddComponent<GenerateRoad>();
-            road.roadTile = roadTile;
+            road.roadTile = expedition.roadTile;
             road.gameScale = ScriptableObject.CreateInstance<FloatValue>();
-            road.gameScale.Value = 0.5f;
-            road.width = 16;
-            road.height = 7;
-            road.roadXOffset = 1;
-            road.roadYOffset = 1;
+            road.gameScale.Value = expedition.gameScale.Value / 2;
+            road.width = expedition.width;
+            road.height = expedition.height;
+            road.roadXOffset = expedition.roadXOffset;
+            road.roadYOffset = expedition.roadYOffset;
         });
         AssertRoad(0.5f);
     }
